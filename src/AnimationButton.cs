@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Drawing.Visualization;
+using static System.Drawing.Visualization;
 using System.Linq;
 using System.Threading;
 

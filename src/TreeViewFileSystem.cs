@@ -81,6 +81,7 @@ namespace System.Windows.Forms {
                 string path = rootnodeinfo.FullName.Last() != '\\' ? rootnodeinfo.FullName + '\\' : rootnodeinfo.FullName;
                 var childnodeex = new TreeNodeEx(rootnodeinfo.Name, path, TreeNodeType.Partition);
                 LoadCurrentDirectory(rootnodeinfo, childnodeex);
+                if (_showfiles) IterateFiles(rootnodeinfo, childnodeex);
                 Nodes.Add(childnodeex);
             });
         }
@@ -180,8 +181,7 @@ namespace System.Windows.Forms {
                 // on the null cast result.
                 var dirnode = new DirectoryInfo((e.Node as TreeNodeEx).Path);
                 LoadCurrentDirectory(dirnode, e.Node);
-                // Files are listed again here, even when ShowFiles is false.
-                IterateFiles(dirnode, e.Node);
+                if (_showfiles) IterateFiles(dirnode, e.Node);
             }            
             base.OnAfterExpand(e);
         }

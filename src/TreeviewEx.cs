@@ -50,14 +50,18 @@ namespace System.Windows.Forms {
         public IEnumerable<object> ToObjectArray() {
             // Lists every public property as "Name: value" through reflection, which includes the
             // inherited TreeNode properties.
-            return this.GetType().GetProperties().Select(p => p.Name + ": " + p.GetValue(this)?.ToString());
+            return this.GetType().GetProperties().Select(p => p.Name + ": " + Describe(p.GetValue(this)));
         }
         /// <summary>
-        /// Hides object.ToString instead of overriding it, so it runs only when called through a
-        /// TreeNodeEx reference.
+        /// A related node (Parent, FirstNode, ...) gives its text and the tree its name, as their
+        /// own listings lead back to this node.
         /// </summary>
-        public string ToString() {
-            return String.Join("\n", this.GetType().GetProperties().Select(p => p.Name + ": " + p.GetValue(this)?.ToString()));
+        static string Describe(object value) => value is TreeNode node ? node.Text : value is TreeView tree ? tree.Name : value?.ToString();
+        /// <summary>
+        /// Overrides TreeNode.ToString, so a node reached as a TreeNode lists its properties too.
+        /// </summary>
+        public override string ToString() {
+            return String.Join("\n", ToObjectArray());
         }
     }
 }
