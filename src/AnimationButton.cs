@@ -52,6 +52,7 @@ namespace System.Windows.Forms
             set
             {
                 _tooltiptext = value;
+                _tooltip.SetToolTip(this, value);
             }
         }
 
@@ -126,9 +127,7 @@ namespace System.Windows.Forms
 
             set
             {
-                // The setter always passes true to the double-buffer helper, whatever value it is
-                // given.
-                _doublebuffering = true;
+                _doublebuffering = value;
                 Extentions.DoubleBuffer(this, _doublebuffering);
             }
         }
@@ -411,7 +410,7 @@ namespace System.Windows.Forms
             colors_border = Coloring.ColorList(_bordercolor, _animatecolor, _animationcolorcount);
             colors_background = Coloring.ColorList(tempbackcolor, _animatecolor, _animationcolorcount);
             colors_forecolor = Coloring.ColorList(tempforecolor, _animateforecolor, _animationcolorcount);
-            colors_imagebackcolor = Coloring.ColorList(tempimagebackcolor, _animateimagebackcolor, _animationcolorcount);
+            colors_imagebackcolor = Coloring.ColorList(tempimagebackcolor, AnimateImageBackColor, _animationcolorcount);
         }
 
 

@@ -297,6 +297,7 @@ namespace System.Windows.Forms
         /// </summary>
         public void ClearDate()
         {
+            this.Text = "";
             Value = System.DBNull.Value;
         }
         protected override void Dispose(bool disposing)

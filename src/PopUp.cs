@@ -39,10 +39,9 @@ namespace System.Windows.Forms
         public Color BorderColor { get { return _bordercolor; } set { _bordercolor = value; } }
         public Color CloseBackColor { get { return _closebackcolor; } set { _closebackcolor = value; } }
         /// <summary>
-        /// Setting Content builds a new host and adds it to Items; repeated sets add further hosts
-        /// rather than replacing the old one.
+        /// Setting Content builds a new host in place of the old one.
         /// </summary>
-        public Control Content { get { return _content; } set { value.Visible = false; _content = value; GetHost(); SetHost(); } }
+        public Control Content { get { return _content; } set { value.Visible = false; if (Host != null) Items.Remove(Host); _content = value; GetHost(); SetHost(); } }
         private ToolStripControlHost Host { get; set; }
         protected override CreateParams CreateParams
         {
@@ -154,9 +153,8 @@ namespace System.Windows.Forms
         public void PopIn(Point position)
         {
 
-            // Content is checked against a fresh Control, which never equals an existing instance
-            // by reference, so only the null check has effect and it runs second.
-            if (Content.Equals(new Control()) || Content == null)
+            // Only a given content builds a host; with none, nothing pops up.
+            if (Host == null)
             {
                 return;
             }

@@ -289,10 +289,17 @@ namespace System.Windows.Forms
                 _checkstate == CheckState.Checked ? (_checkthreestate ? CheckState.Indeterminate : CheckState.Unchecked) :
                 _checkstate == CheckState.Unchecked ? CheckState.Checked :
                 CheckState.Unchecked;
-            // _checked is derived from the previous state passed in, not from the new _checkstate.
-            _checked = checkstate != CheckState.Checked && checkstate != CheckState.Indeterminate;
+            _checked = _checkstate == CheckState.Checked;
 
             CheckStateChanged?.Invoke(this, new CheckStateEventArgs(_checkstate));
+        }
+        /// <summary>
+        /// Created is true only from here on, so the knob is first placed here, not on WM_CREATE.
+        /// </summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            CalcBounds();
         }
         protected override void OnRightToLeftChanged(EventArgs e)
         {
@@ -308,12 +315,13 @@ namespace System.Windows.Forms
         }
 
         /// <summary>
-        /// Remembers the user's back colour so it can be restored after disabling.
+        /// Remembers the user's back colour so it can be restored after disabling; the grey of a
+        /// disabled switch is not remembered.
         /// </summary>
         protected override void OnBackColorChanged(EventArgs e)
         {
             base.OnBackColorChanged(e);
-            savedbackcolor = BackColor;
+            if (Enabled) savedbackcolor = BackColor;
         }
 
         protected override void OnPaddingChanged(EventArgs e)
@@ -324,8 +332,7 @@ namespace System.Windows.Forms
         }
 
         /// <summary>
-        /// Disabling paints everything grey; re-enabling restores the colours saved in the
-        /// constructor, so colours set later are not restored.
+        /// Disabling saves the colours and paints everything grey; enabling brings them back.
         /// </summary>
         protected override void OnEnabledChanged(EventArgs e)
         {
@@ -338,6 +345,8 @@ namespace System.Windows.Forms
             }
             else
             {
+                savedcoloractive = _coloractive;
+                savedcolorinactive = _colorinactive;
                 this.ColorActive = Color.Gray;
                 this.ColorInactive = Color.Gray;
                 this.BackColor = Color.LightGray;

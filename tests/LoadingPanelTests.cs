@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -9,15 +10,20 @@ namespace ControlsEx.Tests
         [Fact]
         public void TurnsWhileLoadingAndLeavesItsParentWhenDone()
         {
-            var panel = new LoadingPanel { Dock = DockStyle.Fill };
-            using (var form = Ui.Show(panel))
+            // Messages are pumped only once the worker has stopped turning: it invalidates the
+            // double-buffered panel from its own thread, which Mono's back buffer is not safe for
+            // while the form paints.
+            using (var form = Ui.Show())
             {
-                Assert.True(Ui.Pump(() => panel.Rotate > 0));
+                var panel = new LoadingPanel { Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                Assert.True(SpinWait.SpinUntil(() => panel.Rotate > 0, 5000));
                 int seen = panel.Rotate;
-                Assert.True(Ui.Pump(() => panel.Rotate != seen));
+                Assert.True(SpinWait.SpinUntil(() => panel.Rotate != seen, 5000));
                 Assert.Contains(panel, form.Controls.Cast<Control>());
 
                 panel.Loading = false;
+                Thread.Sleep(100);
 
                 Assert.True(Ui.Pump(() => !form.Controls.Contains(panel)));
             }

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ControlsEx.Tests
+{
+    public class SwitchButtonTests
+    {
+        [Theory]
+        [InlineData(RightToLeft.No, true, new[] { CheckState.Indeterminate, CheckState.Unchecked, CheckState.Checked })]
+        [InlineData(RightToLeft.No, false, new[] { CheckState.Unchecked, CheckState.Checked })]
+        [InlineData(RightToLeft.Yes, true, new[] { CheckState.Unchecked, CheckState.Indeterminate, CheckState.Checked })]
+        [InlineData(RightToLeft.Yes, false, new[] { CheckState.Unchecked, CheckState.Checked })]
+        public void LeftClicksMoveTheKnobToTheNextState(RightToLeft direction, bool threestate, CheckState[] expected)
+        {
+            // Without animation no worker thread invalidates the double-buffered control while
+            // the form paints (Mono's back buffer is not safe for that).
+            var button = new SwitchButton { Size = new Size(100, 30), RightToLeft = direction, CheckThreeState = threestate, Animation = false };
+            using (Ui.Show(button))
+            {
+                var raised = new List<CheckState>();
+                button.CheckStateChanged += (s, e) => { raised.Add(e.CheckState); Assert.Equal(e.CheckState == CheckState.Checked, e.Checked); };
+                foreach (var state in expected)
+                {
+                    Ui.Call(button, "OnMouseClick", Ui.Left());
+                    Assert.Equal(state, button.CheckState);
+                    Assert.Equal(state == CheckState.Checked, button.Checked);
+                    bool left = (state == CheckState.Checked) == (direction == RightToLeft.No);
+                    int x = state == CheckState.Indeterminate ? 100 / 2 - 25 / 2 : left ? 1 : 100 - 25 - 1;
+                    Assert.Equal(new Rectangle(x, 1, 25, 28), Ui.Field<Rectangle>(button, "buttonbounds"));
+                }
+                Assert.Equal(expected, raised.ToArray());
+                Ui.Call(button, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                Assert.Equal(expected.Length, raised.Count);
+            }
+        }
+
+        [Fact]
+        public void TheKnobStandsAtItsStateOnceShown()
+        {
+            using (var form = Ui.Show())
+            {
+                var button = new SwitchButton { Size = new Size(100, 30), RightToLeft = RightToLeft.Yes };
+                form.Controls.Add(button);
+                Assert.True(SpinWait.SpinUntil(() => Ui.Field<Rectangle>(button, "buttonbounds") == new Rectangle(74, 1, 25, 28), 2000));
+                Thread.Sleep(100);
+            }
+        }
+
+        [Fact]
+        public void EnablingBringsBackTheColoursItHadBeforeDisabling()
+        {
+            var button = new SwitchButton();
+            using (Ui.Show(button))
+            {
+                button.ColorActive = Color.Red;
+                button.BackColor = Color.Yellow;
+
+                button.Enabled = false;
+                Assert.Equal(Color.Gray, button.ColorActive);
+                Assert.Equal(Color.Gray, button.ColorInactive);
+                Assert.Equal(Color.LightGray, button.BackColor);
+
+                button.Enabled = true;
+                Assert.Equal(Color.Red, button.ColorActive);
+                Assert.Equal(Color.LightGray, button.ColorInactive);
+                Assert.Equal(Color.Yellow, button.BackColor);
+            }
+        }
+    }
+}
