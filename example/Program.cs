@@ -30,13 +30,16 @@ namespace Example
 
             var animation = new AnimationButton { Text = "Animiert", Location = new Point(10, 10), Size = new Size(150, 44), Radius = 8, AnimationRegion = AnimationRgn.Both, Image = SystemIcons.Information.ToBitmap(), ImageSize = new Size(32, 32), ImagePadding = 4, ImageBackColor = Color.LightSteelBlue, ToolTipText = "Ein animierter Knopf" };
             animation.Click += (s, e) => status.Text = "Geklickt";
+            // With no window manager (Xvfb) no form is ever active, and Mono shows a tooltip
+            // only in the active form unless ShowAlways is set.
+            animation.ToolTip.ShowAlways = true;
             var switchbutton = new SwitchButton { Location = new Point(170, 16), Size = new Size(90, 30) };
             switchbutton.CheckStateChanged += (s, e) => status.Text = "Schalter: " + e.CheckState;
             var date = new DateTimePickerEx { Location = new Point(270, 20) };
             var numeric = new NumericEx { Location = new Point(420, 20), Width = 80 };
             numeric.MouseLeave += (s, e) => status.Text = "Klicks im Feld: " + e.Clicks;
             var popup = new Button { Text = "PopUp", Location = new Point(510, 18), Width = 80 };
-            popup.Click += (s, e) => new PopUp(new Label { Text = "Ein Inhalt", Size = new Size(180, 70), TextAlign = ContentAlignment.MiddleCenter }) { Text = "PopUp" }.PopIn(popup.PointToScreen(new Point(0, popup.Height)));
+            popup.Click += (s, e) => new PopUp(new Label { Text = "Ein Inhalt", Size = new Size(180, 70), TextAlign = ContentAlignment.MiddleCenter, BackColor = Color.Transparent }) { Text = "PopUp" }.PopIn(popup.PointToScreen(new Point(0, popup.Height)));
 
             var list = new ListViewEx { View = View.Details, Location = new Point(10, 70), Size = new Size(480, 200), FullRowSelect = true, DrawHeaderColors = true, ColumnBackColor = Color.SteelBlue, ColumnForeColor = Color.White };
             list.Columns.Add("Name", 160);

@@ -61,29 +61,28 @@ namespace System.Windows.Forms
                                 bool _datetime_to_date,
                                 bool repeat_header)
             {
+                this.Columns = _columns.Cast<DataGridViewColumn>().Where(column => column.Visible).ToArray();
                 // When no widths are given, they come from the grid's columns. Any width under 10
-                // becomes 35. The array has _columns.Count - 1 entries, counted over all columns,
-                // including hidden ones.
+                // becomes 35. The array has one entry for each visible column.
                 if (_custom_columns_width == null || _custom_columns_width.Length == 0)
                 {
                     ForceAutoSizeColumnWidth = true;
-                    _custom_columns_width = new int[_columns.Count - 1];
+                    _custom_columns_width = new int[Columns.Length];
                     for (int j = 0; j < _custom_columns_width.Length; j++)
                     {
-                        int column_size = _columns[j].Width < 10 ? 35 : _columns[j].Width;
+                        int column_size = Columns[j].Width < 10 ? 35 : Columns[j].Width;
                         _custom_columns_width[j] = column_size;
                     }
                 }
                 this.GroupColumn = _group_column;
                 // The grid's placeholder new row is left out, so it never prints.
                 this.Rows = _rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow).ToArray();
-                this.Columns = _columns.Cast<DataGridViewColumn>().Where(column => column.Visible).ToArray();
                 this.CustomColumnsWidth = _custom_columns_width;
                 this.CustomHeaderHeight = _custom_header_height;
                 this.ColumnHeadersHeight = _column_headers_height;
                 this.Font = _font;
                 this.Pages = new Dictionary<int, PageDetails>();
-                // Pages print in landscape no matter what Querformat holds.
+                // Landscape until printing starts; OnBeginPrint then follows Querformat.
                 this.DefaultPageSettings.Landscape = true;
                 this.DecimalToCurrency = _decimal_to_currency;
                 this.DatetimeToDate = _datetime_to_date;
@@ -92,6 +91,7 @@ namespace System.Windows.Forms
             protected override void OnBeginPrint(PrintEventArgs e)
             {
                 base.OnBeginPrint(e);
+                this.DefaultPageSettings.Landscape = Querformat;
                 bool new_page = false;
                 Pages = new Dictionary<int, PageDetails>();
                 // Twenty units are kept free on each side of the page. The height also loses 70
@@ -256,6 +256,8 @@ namespace System.Windows.Forms
                     headRect = new Rectangle(20, 20, (int)this.DefaultPageSettings.PrintableArea.Width, 50);
                 }
                 StringFormat sFormat = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
+                // Texts in a layout rectangle are drawn with NoClip: Mono's libgdiplus prints no
+                // text at all that is clipped to its rectangle.
                 int offSetXColumn = 50;
                 int offSetYColumn = headRect.Bottom;
                 // Each call prints one page, starting at StartPage. It breaks after that page with
@@ -282,16 +284,16 @@ namespace System.Windows.Forms
                             e.Graphics.DrawLine(Pens.Black, new Point(rThumbs.Left, rThumbs.Top), new Point(rThumbs.Left, rThumbs.Bottom));
                             e.Graphics.DrawLine(Pens.Black, new Point(rThumbs.Right, rThumbs.Top), new Point(rThumbs.Right, rThumbs.Bottom));
                         }
-                        e.Graphics.DrawString(Columns[j].HeaderText, Properties.ColumnFont, new SolidBrush(Properties.ColumnForeColor), rThumbs, new StringFormat() { Alignment = Properties.ColumnTextAlign, LineAlignment = Properties.ColumnVerticalTextAlign });
+                        e.Graphics.DrawString(Columns[j].HeaderText, Properties.ColumnFont, new SolidBrush(Properties.ColumnForeColor), rThumbs, new StringFormat() { Alignment = Properties.ColumnTextAlign, LineAlignment = Properties.ColumnVerticalTextAlign, FormatFlags = StringFormatFlags.NoClip });
                         offSetXColumn += CustomColumnsWidth[j];
                     }
                     offSetYColumn = headRect.Bottom + ColumnHeadersHeight / 2;
                     for (int m = Pages[k].RowsStart; m < Pages[k].RowsStart + Pages[k].RowsCount; m++)
                     {
                         offSetXColumn = 50;
-                        // Group detection needs a next row on the same page, so the last row of a
-                        // page is never checked.
-                        if (!(m + 1 > Pages[k].RowsStart + Pages[k].RowsCount - 1))
+                        // Group detection needs a next row, which may stand on the next page; the
+                        // last row of the document is never checked.
+                        if (m + 1 < Rows.Length)
                         {
                             // A row that is empty apart from the group column is a group heading,
                             // but only when the next row holds data. The group value is then
@@ -300,7 +302,7 @@ namespace System.Windows.Forms
                                 !Rows[m + 1].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => cell.Value == DBNull.Value))
                             {
                                 rThumbs = new Rectangle(offSetXColumn, offSetYColumn, CustomColumnsWidth.Sum(), Rows[m].Height);
-                                e.Graphics.DrawString(Rows[m].Cells[GroupColumn].Value.ToString(), Properties.GroupRowFont, new SolidBrush(Properties.GroupRowForecolor), rThumbs, new StringFormat() { Alignment = Properties.GroupRowTextAlign, LineAlignment = Properties.GroupRowVerticalTextAlign });
+                                e.Graphics.DrawString(Rows[m].Cells[GroupColumn].Value.ToString(), Properties.GroupRowFont, new SolidBrush(Properties.GroupRowForecolor), rThumbs, new StringFormat() { Alignment = Properties.GroupRowTextAlign, LineAlignment = Properties.GroupRowVerticalTextAlign, FormatFlags = StringFormatFlags.NoClip });
                             }
                             else if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => cell.Value == DBNull.Value) &
                                 Rows[m + 1].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => cell.Value == DBNull.Value))
@@ -345,13 +347,14 @@ namespace System.Windows.Forms
                                 // CustomColumnsWidth.
                                 DataGridViewCell[] cells = Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => Columns.Contains(cell.OwningColumn)).ToArray();
                                 // Dates are cut to day precision and decimals use the current
-                                // culture's currency format. This happens only when ValueType
-                                // matches and the text parses again.
-                                if (DatetimeToDate && cells[j].ValueType == typeof(DateTime) && DateTime.TryParse(cells[j].Value.ToString(), out DateTime date_value))
+                                // culture's currency format. This happens only when the column's
+                                // ValueType matches (Mono's cells answer Object) and the text
+                                // parses again.
+                                if (DatetimeToDate && cells[j].OwningColumn.ValueType == typeof(DateTime) && DateTime.TryParse(cells[j].Value.ToString(), out DateTime date_value))
                                 {
                                     value = date_value.ToString("dd.MM.yyyy");
                                 }
-                                else if (DecimalToCurrency && cells[j].ValueType == typeof(Decimal) && Decimal.TryParse(cells[j].Value.ToString(), out Decimal decimal_value))
+                                else if (DecimalToCurrency && cells[j].OwningColumn.ValueType == typeof(Decimal) && Decimal.TryParse(cells[j].Value.ToString(), out Decimal decimal_value))
                                 {
                                     value = decimal_value.ToString("c");
                                 }
@@ -361,15 +364,15 @@ namespace System.Windows.Forms
                                 }
                                 if (Properties.AlignRight.Contains(Columns[j].HeaderText))
                                 {
-                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), rThumbs, new StringFormat() { Alignment = StringAlignment.Far, LineAlignment = StringAlignment.Center });
+                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), rThumbs, new StringFormat() { Alignment = StringAlignment.Far, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoClip });
                                 }
                                 else if (Properties.AlignCenter.Contains(Columns[j].HeaderText))
                                 {
-                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), rThumbs, new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), rThumbs, new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoClip });
                                 }
                                 else
                                 {
-                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), rThumbs, new StringFormat() { Alignment = StringAlignment.Near, LineAlignment = StringAlignment.Center });
+                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), rThumbs, new StringFormat() { Alignment = StringAlignment.Near, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoClip });
                                 }
                                 offSetXColumn += CustomColumnsWidth[j];
                             }

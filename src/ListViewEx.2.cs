@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace System.Windows.Forms
@@ -27,8 +28,9 @@ namespace System.Windows.Forms
             string bb = b.SubItems.Count > ColumnNumber ? b.SubItems[ColumnNumber].Text : "";
             int cmp;
             // Both cells must parse for a typed comparison; if only one parses, the pair falls
-            // back to text comparison, so mixed columns are not ordered consistently.
-            if (double.TryParse(aa, out double a_out) && double.TryParse(bb, out double b_out))
+            // back to text comparison, so mixed columns are not ordered consistently. Numbers take
+            // no thousands separator, as a German date such as 03.02.2024 would parse as one.
+            if (double.TryParse(aa, NumberStyles.Float, CultureInfo.CurrentCulture, out double a_out) && double.TryParse(bb, NumberStyles.Float, CultureInfo.CurrentCulture, out double b_out))
                 cmp = a_out.CompareTo(b_out);
             else if (DateTime.TryParse(aa, out DateTime a_date) && DateTime.TryParse(bb, out DateTime b_date))
                 cmp = a_date.CompareTo(b_date);

@@ -9,9 +9,15 @@ namespace System.Windows.Forms
         public ListViewEx()
         {
             InitializeComponent();
-            // Owner drawing is switched on only if the view is Details at construction. Later View
-            // changes do not touch OwnerDraw.
+            // A new list is never in Details view here; the caller or the designer sets View
+            // afterwards, so OnHandleCreated switches owner drawing on once the view is known.
             if(View == View.Details) OwnerDraw = true;
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (View == View.Details) OwnerDraw = true;
         }
 
         #region -- EIGENSCHAFTEN

@@ -13,6 +13,11 @@ namespace System.Windows.Forms
         public PrintDocument Document { get; } 
 
         private int _print_pages = 0;
+
+        /// <summary>
+        /// The document's own controller: Mono's preview replaces it and does not put it back.
+        /// </summary>
+        private PrintController _print_controller;
         
 
         #endregion 
@@ -23,6 +28,7 @@ namespace System.Windows.Forms
             InitializeComponent();
 
             Document = _print_document;
+            _print_controller = _print_document.PrintController;
 
             _print_document.PrintPage += new PrintPageEventHandler(_print_document_PrintPage);
             _btn_zoom_in.Click += new EventHandler(_btn_zoom_in_Click);
@@ -118,6 +124,7 @@ namespace System.Windows.Forms
             // The printer picked in the box replaces the document's printer, and the window closes
             // once Print returns.
             Document.PrinterSettings.PrinterName = _cb_printers.Text;
+            Document.PrintController = _print_controller;
 
             Document.Print();
 

@@ -53,7 +53,7 @@ namespace ControlsEx.Tests
         [Fact]
         public void TheTooltipGetsTheTextAndDoubleBufferingCanBeSwitchedOff()
         {
-            var button = new AnimationButton { ToolTipText = "Ein Hinweis", DoubleBuffering = false };
+            var button = new AnimationButton { Animation = false, ToolTipText = "Ein Hinweis", DoubleBuffering = false };
             using (Ui.Show(button))
             {
                 Assert.Equal("Ein Hinweis", button.ToolTip.GetToolTip(button));
