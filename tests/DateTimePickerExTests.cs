@@ -1,17 +1,12 @@
 using System;
-using System.Globalization;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
 namespace ControlsEx.Tests
 {
-    public class DateTimePickerExTests : IDisposable
+    public class DateTimePickerExTests : GermanCulture
     {
-        readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-        public DateTimePickerExTests() => Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-        public void Dispose() => Thread.CurrentThread.CurrentCulture = culture;
 
         static void Type(DateTimePickerEx box, string keys)
         {

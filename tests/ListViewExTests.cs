@@ -1,17 +1,12 @@
 using System;
-using System.Globalization;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
 namespace ControlsEx.Tests
 {
-    public class ListViewExTests : IDisposable
+    public class ListViewExTests : GermanCulture
     {
-        readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-        public ListViewExTests() => Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-        public void Dispose() => Thread.CurrentThread.CurrentCulture = culture;
 
         static ListViewEx List(params string[][] rows)
         {

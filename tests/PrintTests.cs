@@ -4,7 +4,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -17,7 +16,7 @@ namespace ControlsEx.Tests
     /// Needs an installed printer (the CUPS-PDF printer `PDF`): Mono's preview refuses to run
     /// without one.
     /// </summary>
-    public class PrintTests
+    public class PrintTests : GermanCulture
     {
         /// <summary>
         /// Groups of four and five rows, four columns 400 wide, rows 80 high: with their headings,
@@ -118,55 +117,45 @@ namespace ControlsEx.Tests
         [Fact]
         public void TheDialogPreviewsZoomsAndPrintsOnTheChosenPrinter()
         {
-            var culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
-            try
+            using (var form = Ui.Show())
             {
-                using (var form = Ui.Show())
-                {
-                    var dialog = new Print(Document(Grid(form)));
-                    dialog.Show();
+                var dialog = new Print(Document(Grid(form)));
+                dialog.Show();
 
-                    var count = Ui.Field<Label>(dialog, "_l_max_pages");
-                    Assert.True(Ui.Pump(() => count.Text == " von 4"), count.Text);
-                    var printers = Ui.Field<ComboBox>(dialog, "_cb_printers");
-                    Assert.Contains("PDF", printers.Items.Cast<string>());
-                    Assert.Equal(new PrinterSettings().PrinterName, printers.Text);
+                var count = Ui.Field<Label>(dialog, "_l_max_pages");
+                Assert.True(Ui.Pump(() => count.Text == " von 4"), count.Text);
+                var printers = Ui.Field<ComboBox>(dialog, "_cb_printers");
+                Assert.Contains("PDF", printers.Items.Cast<string>());
+                Assert.Equal(new PrinterSettings().PrinterName, printers.Text);
 
-                    var preview = dialog._ppc_document;
-                    double zoom = preview.Zoom;
-                    Ui.Field<Button>(dialog, "_btn_zoom_in").PerformClick();
-                    Assert.Equal(zoom + 0.1, preview.Zoom, 3);
-                    Ui.Field<Button>(dialog, "_btn_zoom_out").PerformClick();
-                    Assert.Equal(zoom, preview.Zoom, 3);
-                    Ui.Call(dialog._l_size, "OnClick", EventArgs.Empty);
-                    Assert.Equal(1, preview.Zoom);
-                    dialog._num_pages.Value = 3;
-                    Assert.Equal(2, preview.StartPage);
+                var preview = dialog._ppc_document;
+                double zoom = preview.Zoom;
+                Ui.Field<Button>(dialog, "_btn_zoom_in").PerformClick();
+                Assert.Equal(zoom + 0.1, preview.Zoom, 3);
+                Ui.Field<Button>(dialog, "_btn_zoom_out").PerformClick();
+                Assert.Equal(zoom, preview.Zoom, 3);
+                Ui.Call(dialog._l_size, "OnClick", EventArgs.Empty);
+                Assert.Equal(1, preview.Zoom);
+                dialog._num_pages.Value = 3;
+                Assert.Equal(2, preview.StartPage);
 
-                    Ui.Field<Button>(dialog, "_btn_print").PerformClick();
-                    Assert.True(dialog.IsDisposed);
-                }
-                string text = "";
-                Assert.True(SpinWait.SpinUntil(() =>
-                {
-                    var pdf = Directory.Exists(folder) ? Directory.GetFiles(folder).Except(before).FirstOrDefault() : null;
-                    text = pdf == null ? "" : PdfText(pdf);
-                    return text.Count(c => c == '\f') == 4;
-                }, 60000), "no PDF with four pages under " + folder);
-                Assert.Contains("Gemüse4", text);
-                Assert.Contains("Gemüse", text);
-                Assert.Contains("Obst3", text);
-                Assert.Contains("01.03.2024", text);
-                Assert.DoesNotContain("00:00:00", text);
-                Assert.Contains("1,50 €", text);
+                Ui.Field<Button>(dialog, "_btn_print").PerformClick();
+                Assert.True(dialog.IsDisposed);
             }
-            finally
+            string text = "";
+            Assert.True(SpinWait.SpinUntil(() =>
             {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
+                var pdf = Directory.Exists(folder) ? Directory.GetFiles(folder).Except(before).FirstOrDefault() : null;
+                text = pdf == null ? "" : PdfText(pdf);
+                return text.Count(c => c == '\f') == 4;
+            }, 60000), "no PDF with four pages under " + folder);
+            Assert.Contains("Gemüse4", text);
+            Assert.Contains("Obst3", text);
+            Assert.Contains("01.03.2024", text);
+            Assert.DoesNotContain("00:00:00", text);
+            Assert.Contains("1,50 €", text);
         }
 
         static string PdfText(string pdf)
