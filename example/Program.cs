@@ -39,7 +39,7 @@ namespace Example
             var numeric = new NumericEx { Location = new Point(420, 20), Width = 80 };
             numeric.MouseLeave += (s, e) => status.Text = "Klicks im Feld: " + e.Clicks;
             var popup = new Button { Text = "PopUp", Location = new Point(510, 18), Width = 80 };
-            popup.Click += (s, e) => new PopUp(new Label { Text = "Ein Inhalt", Size = new Size(180, 70), TextAlign = ContentAlignment.MiddleCenter, BackColor = Color.Transparent }) { Text = "PopUp" }.PopIn(popup.PointToScreen(new Point(0, popup.Height)));
+            popup.Click += (s, e) => new PopUp(new Label { Text = "Ein Inhalt", Size = new Size(180, 70), TextAlign = ContentAlignment.MiddleCenter }) { Text = "PopUp" }.PopIn(popup.PointToScreen(new Point(0, popup.Height)));
 
             var list = new ListViewEx { View = View.Details, Location = new Point(10, 70), Size = new Size(480, 200), FullRowSelect = true, DrawHeaderColors = true, ColumnBackColor = Color.SteelBlue, ColumnForeColor = Color.White };
             list.Columns.Add("Name", 160);

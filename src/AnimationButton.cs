@@ -290,6 +290,7 @@ namespace System.Windows.Forms
             set
             {
                 _rectanglecorners = value;
+                CreateRegion();
                 Invalidate();
             }
         }

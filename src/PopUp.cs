@@ -61,9 +61,9 @@ namespace System.Windows.Forms
         }
         private void SetHost()
         {
-            // Top padding is one less than the border width; the size below adds the pixel back so
-            // the content keeps its height.
-            Padding = new Padding(this.BorderWidth, this.BorderWidth - 1, this.BorderWidth, this.BorderWidth);
+            // With a title bar the top padding leaves room for it; without one it is one less than
+            // the border width, and the size below adds the pixel back so the content keeps its height.
+            Padding = new Padding(this.BorderWidth, _showtitlebar ? _titlebarheight : this.BorderWidth - 1, this.BorderWidth, this.BorderWidth);
             Host.Size = Content.Size;
             this.Size = new Size(Content.Width + Padding.Horizontal, Content.Height + Padding.Vertical + 1);
             CreateTitlebar();
@@ -125,7 +125,7 @@ namespace System.Windows.Forms
             pe.Graphics.DrawRectangle(
                 new Pen(_bordercolor, _borderwidth) { Alignment = PenAlignment.Inset },
                 pe.ClipRectangle);
-            // Title bar is painted over the top padding area, not reserved space; TitlebarHeight
+            // Title bar is painted in the top padding that SetHost reserves for it; TitlebarHeight
             // changes only apply on the next host setup.
             if (_showtitlebar && titlebar != Rectangle.Empty)
             {

@@ -80,6 +80,7 @@ namespace System.Windows.Forms
             await Task.Delay(10);
 
             _ppc_document.Document = Document;
+            _ppc_document.InvalidatePreview();
 
             _cb_printers.Items.AddRange(Printers());
             // Preselects the default printer. In a drop-down list this only selects a name that is

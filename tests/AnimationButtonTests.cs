@@ -35,6 +35,18 @@ namespace ControlsEx.Tests
         }
 
         [Fact]
+        public void RadiusRoundsTheCornersThatRectangleCornersNames()
+        {
+            var button = new AnimationButton { Animation = false, Size = new Size(100, 40), Radius = 15 };
+            using (Ui.Show(button))
+            {
+                Assert.False(button.Region.IsVisible(1, 1));
+                button.RectangleCorners = RectangleCorners.None;
+                Assert.True(button.Region.IsVisible(1, 1));
+            }
+        }
+
+        [Fact]
         public void BorderModeFadesTheBorderAndTheImageBackgroundOnly()
         {
             var button = new AnimationButton { Animation = false, BackColor = Color.White, Image = new Bitmap(16, 16), ImageBackColor = Color.LightSteelBlue };

@@ -23,6 +23,8 @@ namespace ControlsEx.Tests
 
                 var close = Ui.Field<Rectangle>(popup, "closebounds");
                 Assert.False(close.IsEmpty);
+                // The content lies below the title bar, so a click on the close square reaches the pop-up.
+                Assert.Null(popup.GetChildAtPoint(new Point(close.X + close.Width / 2, close.Y + close.Height / 2)));
                 Ui.Call(popup, "OnMouseClick", Ui.Left(close.X + close.Width / 2, close.Y + close.Height / 2));
                 Assert.True(Ui.Pump(() => !popup.Visible));
             }

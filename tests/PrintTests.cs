@@ -111,6 +111,22 @@ namespace ControlsEx.Tests
             }
         }
 
+        [Fact]
+        public void ALaterOpeningOfTheDialogShowsThePagesToo()
+        {
+            using (var form = Ui.Show())
+            {
+                var grid = Grid(form);
+                for (int i = 0; i < 2; i++)
+                    using (var dialog = new Print(Document(grid)))
+                    {
+                        dialog.Show();
+                        var count = Ui.Field<Label>(dialog, "_l_max_pages");
+                        Assert.True(Ui.Pump(() => count.Text == " von 4"), count.Text);
+                    }
+            }
+        }
+
         /// <summary>
         /// CUPS-PDF writes each job as a PDF under ~/PDF; pdftotext reads it back.
         /// </summary>
