@@ -171,13 +171,13 @@ namespace System.Windows.Forms
                 switch (CursorPosition)
                 {
                     case CursorPositionFlag.Day:
-                        // A day cannot begin with a digit above 3, so such a digit is written as 0
-                        // followed by the digit and the caret moves to the month.
+                        // A day cannot begin with a digit above 3, so a 0 is put before the digit
+                        // and the caret moves to the month.
                         if (SelectionStart == 1) //Day-First-number
                         {
                             if (int.Parse(e.KeyChar.ToString()) > 3)
                             {
-                                this.Text = "0" + e.KeyChar.ToString();
+                                this.Text = this.Text.Insert(0, "0");
                                 this.SelectionStart = 3;
                             }
                         }
@@ -185,7 +185,7 @@ namespace System.Windows.Forms
                         {
                             // After a leading 3, only 0 or 1 are accepted as the second day digit.
                             // A larger digit is removed and the caret goes back to position 1.
-                            if (int.Parse(this.Text.Substring(0, 1)) == 3 && int.Parse(e.KeyChar.ToString()) > 1)
+                            if (this.Text.Substring(0, 1) == "3" && int.Parse(e.KeyChar.ToString()) > 1)
                             {
                                 this.Text = this.Text.Remove(1, 1);
                                 this.SelectionStart = 1;
@@ -194,13 +194,15 @@ namespace System.Windows.Forms
                         }
                         break;
                     case CursorPositionFlag.Month:
-                        // A month cannot begin with a digit above 1, so it becomes 0 followed by
-                        // the digit and the caret jumps to 6, the start of the year.
+                        // A month cannot begin with a digit above 1, so a 0 is put before the
+                        // digit and the caret jumps to 6, the start of the year. Typing over a
+                        // selected field has moved the later digits one place left; the insert
+                        // moves them back.
                         if (this.SelectionStart == 4) //Month-First-number
                         {
                             if (int.Parse(e.KeyChar.ToString()) > 1)
                             {
-                                this.Text = this.Text.Insert(3, "0" + e.KeyChar.ToString()).Replace(",", "").Remove(this.Text.Length - 2, 1);
+                                this.Text = this.Text.Insert(3, "0").Replace(",", "");
                                 this.SelectionStart = 6;
                                 e.Handled = true;
                             }
@@ -208,7 +210,7 @@ namespace System.Windows.Forms
                         if (this.SelectionStart == 5) //Month-Second-number
                         {
                             // After a leading 1, only 0–2 are accepted as the second month digit.
-                            if (int.Parse(this.Text.Substring(3, 1)) == 1 && int.Parse(e.KeyChar.ToString()) > 2)
+                            if (this.Text.Substring(3, 1) == "1" && int.Parse(e.KeyChar.ToString()) > 2)
                             {
                                 this.Text = this.Text.Remove(4, 1);
                                 this.SelectionStart = 4;
@@ -306,6 +308,8 @@ namespace System.Windows.Forms
             {
                 components.Dispose();
             }
+            // The drop-down is no child of the picker, so it is disposed here.
+            if (disposing) CalendarPage.Dispose();
             base.Dispose(disposing);
         }
 
@@ -396,8 +400,8 @@ namespace System.Windows.Forms
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint, true);
             this.BorderColor = border_color;
             this.BackColor = back_color;
-            // The timer runs for the whole life of the label and moves the fade one colour per 8
-            // ms tick.
+            // The timer runs until the label is disposed and moves the fade one colour per 8 ms
+            // tick.
             FadeTimer.Start();
             FadeTimer.Tick += FadeTimer_Tick;
         }
@@ -417,7 +421,7 @@ namespace System.Windows.Forms
                         {
                             // The border is drawn straight onto the screen and not in OnPaint, so
                             // any repaint of the label removes it until the next tick draws again.
-                            g.DrawRectangle(new Pen(ColorList(this.BackColor, this.BorderColor, 5)[i]), new Rectangle(0, 0, this.Width - 1, this.Height - 1));
+                            using (Pen pen = new Pen(ColorList(this.BackColor, this.BorderColor, 5)[i])) g.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
                             g.Flush();
                         }
                         i++;
@@ -431,7 +435,7 @@ namespace System.Windows.Forms
                         {
                             // Fading out draws entry i - 1 before decrementing, so it retraces the
                             // list back to index 0, the background colour.
-                            g.DrawRectangle(new Pen(ColorList(this.BackColor, this.BorderColor, 5)[i - 1]), new Rectangle(0, 0, this.Width - 1, this.Height - 1));
+                            using (Pen pen = new Pen(ColorList(this.BackColor, this.BorderColor, 5)[i - 1])) g.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
                             g.Flush();
                         }
                         i--;
@@ -442,6 +446,12 @@ namespace System.Windows.Forms
             {
                 System.Windows.Forms.MessageBox.Show(exp.ToString());
             }
+        }
+        protected override void Dispose(bool disposing)
+        {
+            // Stops the fade timer that otherwise runs for the whole life of the label.
+            if (disposing) FadeTimer.Dispose();
+            base.Dispose(disposing);
         }
         protected override void OnMouseEnter(EventArgs e)
         {

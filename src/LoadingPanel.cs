@@ -101,7 +101,7 @@ namespace System.Windows.Forms
                 e.Graphics.RotateTransform(_rotate);
 
                 _movingpoints.ForEach((point)=> {
-                    e.Graphics.FillEllipse(new SolidBrush(point.Fill), new Rectangle(RotatePoint(point.From, point.To, _rotate), point.PointSize));
+                    using (SolidBrush brush = new SolidBrush(point.Fill)) e.Graphics.FillEllipse(brush, new Rectangle(RotatePoint(point.From, point.To, _rotate), point.PointSize));
                     e.Graphics.Flush(FlushIntention.Sync);
                 });
             }

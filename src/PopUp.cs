@@ -124,7 +124,7 @@ namespace System.Windows.Forms
             base.OnPaint(pe);
             pe.Graphics.DrawRectangle(
                 new Pen(_bordercolor, _borderwidth) { Alignment = PenAlignment.Inset },
-                pe.ClipRectangle);
+                ClientRectangle);
             // Title bar is painted in the top padding that SetHost reserves for it; TitlebarHeight
             // changes only apply on the next host setup.
             if (_showtitlebar && titlebar != Rectangle.Empty)

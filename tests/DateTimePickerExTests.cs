@@ -8,10 +8,13 @@ namespace ControlsEx.Tests
     public class DateTimePickerExTests : GermanCulture
     {
 
-        static void Type(DateTimePickerEx box, string keys)
+        static void Type(DateTimePickerEx box, string keys, bool clear = true)
         {
-            box.Text = "";
-            box.SelectionStart = 0;
+            if (clear)
+            {
+                box.Text = "";
+                box.SelectionStart = 0;
+            }
             foreach (char key in keys)
                 Ui.Call(box, "WndProc", Message.Create(box.Handle, 0x0102 /*WM_CHAR*/, (IntPtr)key, IntPtr.Zero));
         }
@@ -41,6 +44,24 @@ namespace ControlsEx.Tests
                 Assert.Equal(6, box.SelectionStart);
                 Type(box, "31132024");
                 Assert.Equal("31.12.024", box.Text.Substring(0, 9));
+
+                // Typing over a selected field of a whole date keeps the other fields.
+                Type(box, "24122023");
+                box.Select(3, 2);
+                Type(box, "5", false);
+                Assert.Equal("24.05.2023", box.Text);
+                Assert.Equal(6, box.SelectionStart);
+                box.Select(0, 2);
+                Type(box, "7", false);
+                Assert.Equal("07.05.2023", box.Text);
+
+                // A second digit typed after a blank first one.
+                box.Text = "";
+                box.SelectionStart = 1;
+                Type(box, "5", false);
+                box.SelectionStart = 4;
+                Type(box, "5", false);
+                Assert.Equal(" 5. 5.", box.Text);
             }
         }
 
