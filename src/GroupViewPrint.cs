@@ -297,15 +297,16 @@ namespace System.Windows.Forms
                         {
                             // A row that is empty apart from the group column is a group heading,
                             // but only when the next row holds data. The group value is then
-                            // written across the full table width.
-                            if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => cell.Value == DBNull.Value) &
-                                !Rows[m + 1].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => cell.Value == DBNull.Value))
+                            // written across the full table width. GroupColumn is the column's
+                            // header text, and a cell left empty may hold null or DBNull.
+                            if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => (cell.Value ?? DBNull.Value) == DBNull.Value) &
+                                !Rows[m + 1].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => (cell.Value ?? DBNull.Value) == DBNull.Value))
                             {
                                 rThumbs = new Rectangle(offSetXColumn, offSetYColumn, CustomColumnsWidth.Sum(), Rows[m].Height);
-                                e.Graphics.DrawString(Rows[m].Cells[GroupColumn].Value.ToString(), Properties.GroupRowFont, new SolidBrush(Properties.GroupRowForecolor), rThumbs, new StringFormat() { Alignment = Properties.GroupRowTextAlign, LineAlignment = Properties.GroupRowVerticalTextAlign, FormatFlags = StringFormatFlags.NoClip });
+                                e.Graphics.DrawString(Rows[m].Cells.Cast<DataGridViewCell>().First(cell => cell.OwningColumn.HeaderText == GroupColumn).Value.ToString(), Properties.GroupRowFont, new SolidBrush(Properties.GroupRowForecolor), rThumbs, new StringFormat() { Alignment = Properties.GroupRowTextAlign, LineAlignment = Properties.GroupRowVerticalTextAlign, FormatFlags = StringFormatFlags.NoClip });
                             }
-                            else if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => cell.Value == DBNull.Value) &
-                                Rows[m + 1].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => cell.Value == DBNull.Value))
+                            else if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => (cell.Value ?? DBNull.Value) == DBNull.Value) &
+                                Rows[m + 1].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => (cell.Value ?? DBNull.Value) == DBNull.Value))
                             {
                                 // Two empty rows in a row: the first one is pulled back by its own
                                 // height. The Y position does not move overall, so consecutive
@@ -318,7 +319,7 @@ namespace System.Windows.Forms
                             rThumbs = new Rectangle(offSetXColumn, offSetYColumn, CustomColumnsWidth[j], Rows[m].Height);
                             // Cells are drawn only for rows that have data outside the group
                             // column. A heading row gets just its caption.
-                            if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).Any(cell => cell.Value != DBNull.Value))
+                            if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).Any(cell => (cell.Value ?? DBNull.Value) != DBNull.Value))
                             {
                                 // Shading depends on the row's index in Rows, not on its place on
                                 // the page. So whether a page's first row is shaded depends on
@@ -350,17 +351,17 @@ namespace System.Windows.Forms
                                 // culture's currency format. This happens only when the column's
                                 // ValueType matches (Mono's cells answer Object) and the text
                                 // parses again.
-                                if (DatetimeToDate && cells[j].OwningColumn.ValueType == typeof(DateTime) && DateTime.TryParse(cells[j].Value.ToString(), out DateTime date_value))
+                                if (DatetimeToDate && cells[j].OwningColumn.ValueType == typeof(DateTime) && DateTime.TryParse(Convert.ToString(cells[j].Value), out DateTime date_value))
                                 {
                                     value = date_value.ToString("dd.MM.yyyy");
                                 }
-                                else if (DecimalToCurrency && cells[j].OwningColumn.ValueType == typeof(Decimal) && Decimal.TryParse(cells[j].Value.ToString(), out Decimal decimal_value))
+                                else if (DecimalToCurrency && cells[j].OwningColumn.ValueType == typeof(Decimal) && Decimal.TryParse(Convert.ToString(cells[j].Value), out Decimal decimal_value))
                                 {
                                     value = decimal_value.ToString("c");
                                 }
                                 else
                                 {
-                                    value = cells[j].Value.ToString();
+                                    value = Convert.ToString(cells[j].Value);
                                 }
                                 if (Properties.AlignRight.Contains(Columns[j].HeaderText))
                                 {

@@ -362,7 +362,7 @@ namespace System.Windows.Forms
             // Kopfzeilendetail
             // header-detail
             if (_drawheadercolors && e.Item is ListViewItemEx)
-            e.Graphics.FillRectangle(new SolidBrush(((ListViewItemEx)e.Item).HeaderColor), new Rectangle(e.Item.Bounds.Location, new Size(3, e.Item.Bounds.Height)));
+            using (SolidBrush brush = new SolidBrush(((ListViewItemEx)e.Item).HeaderColor)) e.Graphics.FillRectangle(brush, new Rectangle(e.Item.Bounds.Location, new Size(3, e.Item.Bounds.Height)));
 
             // Ermitteln ob ein Image zum darstellen vorhanden ist
             Image _img = null;
@@ -389,9 +389,9 @@ namespace System.Windows.Forms
                 // The line runs along the bottom pixel row from x 0 to this cell's right edge.
                 // When false, the whole cell is filled instead.
                 if (_selectionline)
-                e.Graphics.DrawLine(new Pen(_selectionbackcolor, 1) { Alignment = PenAlignment.Inset }, new Point(0, e.Bounds.Bottom - 1), new Point(e.Bounds.Right, e.Bounds.Bottom - 1));
+                using (Pen pen = new Pen(_selectionbackcolor, 1) { Alignment = PenAlignment.Inset }) e.Graphics.DrawLine(pen, new Point(0, e.Bounds.Bottom - 1), new Point(e.Bounds.Right, e.Bounds.Bottom - 1));
                 else
-                e.Graphics.FillRectangle(new SolidBrush(_selectionbackcolor), e.Bounds);
+                using (SolidBrush brush = new SolidBrush(_selectionbackcolor)) e.Graphics.FillRectangle(brush, e.Bounds);
 
                 _foreColor = _selectionforecolor;
             }
@@ -405,9 +405,9 @@ namespace System.Windows.Forms
             if (e.Item.ImageList != null && _img != null)
                 _sr = new Rectangle(e.Bounds.X + _img.Width, e.Bounds.Y, e.Bounds.Width - _img.Width, e.Bounds.Height);
 
-            // The adjusted rectangle is used only for the subitem whose bounds contain x = Left +
-            // 1. All others draw in their own bounds.
-            if (e.SubItem.Bounds.Contains(Left + 1, e.Bounds.Y))
+            // The adjusted rectangle is used only for the subitem whose bounds contain the client
+            // x 1, the first column. All others draw in their own bounds.
+            if (e.SubItem.Bounds.Contains(ClientRectangle.Left + 1, e.Bounds.Y))
             TextRenderer.DrawText(e.Graphics, e.SubItem.Text, e.SubItem.Font, _sr, _foreColor, TextFormatFlags.Internal | TextFormatFlags.VerticalCenter);
             else
             TextRenderer.DrawText(e.Graphics, e.SubItem.Text, e.SubItem.Font, e.SubItem.Bounds, _foreColor, TextFormatFlags.Internal | TextFormatFlags.VerticalCenter);
@@ -420,8 +420,8 @@ namespace System.Windows.Forms
         {
             e.DrawDefault = false;
 
-            e.Graphics.FillRectangle(new SolidBrush(_columnbackcolor), e.Bounds);
-            e.Graphics.DrawLine(new Pen(Color.DimGray),new Point(e.Bounds.Right - 1, e.Bounds.Top), new Point(e.Bounds.Right - 1, e.Bounds.Bottom));
+            using (SolidBrush brush = new SolidBrush(_columnbackcolor)) e.Graphics.FillRectangle(brush, e.Bounds);
+            e.Graphics.DrawLine(Pens.DimGray, new Point(e.Bounds.Right - 1, e.Bounds.Top), new Point(e.Bounds.Right - 1, e.Bounds.Bottom));
             TextRenderer.DrawText(e.Graphics, e.Header.Text, _columnfont, e.Bounds, _columnforecolor, TextFormatFlags.Internal);
 
             // Raises DrawColumnHeader after the custom drawing, so handlers paint on top of it.

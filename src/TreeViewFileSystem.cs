@@ -88,13 +88,13 @@ namespace System.Windows.Forms {
         void LoadCurrentDirectory(DirectoryInfo dirinfo, TreeNode node) {
             // Folders whose full path is 248 characters or longer are skipped.
             foreach (var directory in dirinfo.GetDirectories().Where(dir => dir.FullName.Length < 248)) {
-                // Folders without AppendData rights get the Unknown icon, and no check for
+                // Folders that may not be listed get the Unknown icon, and no check for
                 // children is run on them.
-                bool permissions = FileSystemPermission.Directory.HasPermission(directory.FullName, FileSystemRights.AppendData);
+                bool permissions = FileSystemPermission.Directory.HasPermission(directory.FullName, FileSystemRights.ListDirectory);
                 var childnodeex = new TreeNodeEx(directory.Name, directory.FullName, permissions ? TreeNodeType.Directory : TreeNodeType.Unknown);
                 // Runs on a worker, so adding the "_dummy_" child goes through Invoke; the dummy
                 // only makes the expand glyph show and is cleared on expand.
-                tasks.Add(Task.Run(() => {
+                lock (tasks) tasks.Add(Task.Run(() => {
                     if(permissions) {
                         if (InvokeRequired) {
                             Invoke(new MethodInvoker(() => {
@@ -131,9 +131,10 @@ namespace System.Windows.Forms {
         /// </summary>
         void IterateDirectory(DirectoryInfo dirinfo, TreeNode node) {
             foreach (var directory in dirinfo.GetDirectories().Where(dir => dir.FullName.Length < 248)) {
-                bool permissions = FileSystemPermission.Directory.HasPermission(directory.FullName, FileSystemRights.AppendData);
+                bool permissions = FileSystemPermission.Directory.HasPermission(directory.FullName, FileSystemRights.ListDirectory);
                 var childnodeex = new TreeNodeEx(directory.Name, directory.FullName, permissions ? TreeNodeType.Directory : TreeNodeType.Unknown);
-                tasks.Add(Task.Run(() => {
+                // The tasks themselves add to the list, so it is locked.
+                lock (tasks) tasks.Add(Task.Run(() => {
                     if(permissions) {
                         IterateDirectory(directory, childnodeex);
                         if (_showfiles) IterateFiles(directory, childnodeex);

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -56,6 +57,26 @@ namespace ControlsEx.Tests
                 Assert.True(list.OwnerDraw);
                 list.Invalidate();
                 Assert.True(Ui.Pump(() => headers > 0 && cells > 0));
+            }
+        }
+
+        [Fact]
+        public void TheFirstColumnKeepsItsLeftPaddingWhereverTheListStands()
+        {
+            var list = List(new[] { "Birne", "12", "03.02.2024" });
+            list.Left = 150;
+            list.ItemLeftPadding = 40;
+            using (Ui.Show(list))
+            using (var bitmap = new Bitmap(list.Width, list.Height))
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                var item = list.Items[0];
+                var bounds = item.SubItems[0].Bounds;
+                graphics.Clear(Color.White);
+                Ui.Call(list, "OnDrawSubItem", new DrawListViewSubItemEventArgs(graphics, bounds, item, item.SubItems[0], 0, 0, list.Columns[0], 0));
+                Func<int, int, bool> ink = (from, to) => Enumerable.Range(from, to - from).Any(x => Enumerable.Range(bounds.Top, bounds.Height).Any(y => bitmap.GetPixel(x, y).GetBrightness() < 0.5));
+                Assert.False(ink(bounds.Left, bounds.Left + 38));
+                Assert.True(ink(bounds.Left + 40, bounds.Right));
             }
         }
 

@@ -112,6 +112,27 @@ namespace ControlsEx.Tests
         }
 
         [Fact]
+        public void AnUnboundGridWithEmptyCellsPrintsItsHeadingByHeaderText()
+        {
+            using (var form = Ui.Show())
+            {
+                var grid = new DataGridView { AllowUserToAddRows = false };
+                form.Controls.Add(grid);
+                grid.Columns.Add("group", "Gruppe");
+                grid.Columns.Add("article", "Artikel");
+                grid.Columns.Add("price", "Preis");
+                grid.Rows.Add("Obst", null, null);
+                grid.Rows.Add("Obst", "Apfel", null);
+                grid.Rows.Add("Obst", "Birne", "1,50");
+
+                var pages = Preview(Document(grid));
+
+                Assert.Single(pages);
+                Assert.True(Ink(pages[0].Image, new Rectangle(50, 86, 300, 20)));
+            }
+        }
+
+        [Fact]
         public void ALaterOpeningOfTheDialogShowsThePagesToo()
         {
             using (var form = Ui.Show())

@@ -51,5 +51,20 @@ namespace ControlsEx.Tests
             Assert.Equal(new[] { 0, 2, 5 }, source.Groups.Select(g => g.Index));
             Assert.Equal(7, source.Rows.Count);
         }
+
+        [Fact]
+        public void EmptyNumbersGroupAsEmptyAndAMissingGroupColumnFails()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Jahr", typeof(int));
+            table.Rows.Add(2023);
+            table.Rows.Add(DBNull.Value);
+            table.Rows.Add(DBNull.Value);
+            var source = new SourceDataTable(table, "Jahr");
+
+            Assert.Equal(new[] { "2023", "" }, source.Groups.Select(g => g.GroupName));
+            Assert.Equal(new[] { 0, 2 }, source.Groups.Select(g => g.Index));
+            Assert.ThrowsAny<ArgumentException>(() => new SourceDataTable(table, "Gruppe"));
+        }
     }
 }

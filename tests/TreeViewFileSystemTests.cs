@@ -91,6 +91,21 @@ namespace ControlsEx.Tests
         }
 
         [Fact]
+        public void AFolderThatMayBeReadButNotWrittenCanBeExpanded()
+        {
+            // /proc/sys is mounted read-only, so not even root may write there.
+            var tree = new TreeViewFileSystem { RootDirectories = new[] { "/proc/sys" }, ShowFiles = false };
+            using (Ui.Show(tree))
+            {
+                tree.LoadDynamic();
+                Settle(tree);
+                var kernel = Child(tree.Nodes[0], "kernel");
+                Assert.Equal(TreeNodeType.Directory, kernel.TreeNodeType);
+                Assert.Contains(kernel.Nodes.Cast<TreeNode>(), n => n.Name == "_dummy_");
+            }
+        }
+
+        [Fact]
         public void ANodeListsItsRightsAndProperties()
         {
             var tree = new TreeViewFileSystem { RootDirectories = new[] { root } };

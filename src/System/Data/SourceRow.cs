@@ -26,37 +26,34 @@ namespace System.Data
             this.GroupColumn = group_column;
             this.Groups.Clear();
             this.Merge(datatable);
-            try
+            // Iterates over a snapshot list, so inserting heading rows does not disturb the
+            // enumeration; each row's current position is looked up again because earlier
+            // insertions shift it.
+            this.Rows.Cast<SourceRow>().ToList().ForEach(row =>
             {
-                // Iterates over a snapshot list, so inserting heading rows does not disturb the
-                // enumeration; each row's current position is looked up again because earlier
-                // insertions shift it.
-                this.Rows.Cast<SourceRow>().ToList().ForEach(row =>
+                // Null or DBNull group values in a text column become a single space, so they
+                // compare equal to each other and still give the heading a printable name. In
+                // other columns they stay DBNull, which compares equal too.
+                row[this.GroupColumn] = (row[this.GroupColumn] == DBNull.Value || row[this.GroupColumn] == null) && this.Columns[this.GroupColumn].DataType == typeof(string) ? " " : row[this.GroupColumn];
+                int index = this.Rows.IndexOf(row);
+                // Row 0 always starts a group; otherwise a heading is inserted only when the
+                // value differs from the row just above, so unsorted input yields one heading
+                // per run, not per distinct value.
+                if (this.IsGroup(index))
                 {
-                    // Null or DBNull group values become a single space, so they compare equal to
-                    // each other and still give the heading a printable name.
-                    row[this.GroupColumn] = row[this.GroupColumn] == DBNull.Value || row[this.GroupColumn] == null ? " " : row[this.GroupColumn];
-                    int index = this.Rows.IndexOf(row);
-                    // Row 0 always starts a group; otherwise a heading is inserted only when the
-                    // value differs from the row just above, so unsorted input yields one heading
-                    // per run, not per distinct value.
-                    if (this.IsGroup(index))
-                    {
-                        // The heading takes this row's position and pushes the row down by one, so
-                        // the next comparison is against the same value and no second heading
-                        // appears.
-                        this.InsertGroupAt(index, row[this.GroupColumn]);
-                        index++;
-                    }
-                });
-                // Index values set while inserting go stale as later headings shift rows, so every
-                // row is renumbered after all insertions.
-                this.RefreshRowProperites();
-                // Groups was filled in insertion order with stale indexes; sorting by the
-                // refreshed Index puts it in table order.
-                this.Groups.Sort(new GroupComparer());
-            }
-            catch (Exception) { }
+                    // The heading takes this row's position and pushes the row down by one, so
+                    // the next comparison is against the same value and no second heading
+                    // appears.
+                    this.InsertGroupAt(index, row[this.GroupColumn]);
+                    index++;
+                }
+            });
+            // Index values set while inserting go stale as later headings shift rows, so every
+            // row is renumbered after all insertions.
+            this.RefreshRowProperites();
+            // Groups was filled in insertion order with stale indexes; sorting by the
+            // refreshed Index puts it in table order.
+            this.Groups.Sort(new GroupComparer());
         }
         /// <summary>
         /// 判断行索引是否是分组行索引
