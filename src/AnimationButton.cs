@@ -103,7 +103,7 @@ namespace System.Windows.Forms
         /// </summary>
         [DefaultValue(8)]
         [Description("Anzahl der Farben in der Animation von der anfänglichen bis zur Endfarbe")]
-        public int AnimationColorCount { get => _animationcolorcount; set => _animationcolorcount = value; }
+        public int AnimationColorCount { get => _animationcolorcount; set { _animationcolorcount = value; SetColorList(); } }
 
         private bool _autosizewidth = false;
         public bool AutoSizeWidth
@@ -264,13 +264,18 @@ namespace System.Windows.Forms
 
         private bool lockcolorchange = false;
 
+        /// <summary>
+        /// Held by each fade and click flash, so only one of them writes the colours at a time.
+        /// </summary>
+        private readonly object animationlock = new object();
+
         protected override void OnBackColorChanged(EventArgs e)
         {
             base.OnBackColorChanged(e);
             // While an animation runs, the lock stops the frame colours written to BackColor from
             // replacing the stored start colour. Without it, the next colour list would start from
-            // a half-faded colour.
-            if (!lockcolorchange) tempbackcolor = BackColor;
+            // a half-faded colour. Any other change rebuilds the lists from the new colour.
+            if (!lockcolorchange) { tempbackcolor = BackColor; SetColorList(); }
         }
 
         protected override void OnForeColorChanged(EventArgs e)
@@ -278,7 +283,7 @@ namespace System.Windows.Forms
             base.OnForeColorChanged(e);
             // Same lock as for BackColor: only colour changes made outside an animation become the
             // new resting fore colour.
-            if (!lockcolorchange) tempforecolor = ForeColor;
+            if (!lockcolorchange) { tempforecolor = ForeColor; SetColorList(); }
         }
 
         private RectangleCorners _rectanglecorners = RectangleCorners.All;
@@ -640,7 +645,9 @@ namespace System.Windows.Forms
                 ThreadPool.QueueUserWorkItem(a =>
                 {
                     // The lock is held for the whole fade, so every BackColor and ForeColor frame
-                    // set below leaves the resting colours untouched.
+                    // set below leaves the resting colours untouched, and a fade that starts
+                    // meanwhile waits for this one to end.
+                    Monitor.Enter(animationlock);
                     lockcolorchange = true;
                     if (mousein)
                     {
@@ -689,6 +696,7 @@ namespace System.Windows.Forms
                     }
 
                     lockcolorchange = false;
+                    Monitor.Exit(animationlock);
                 });
             }
             else
@@ -725,6 +733,8 @@ namespace System.Windows.Forms
                     }
                 }
                 lockcolorchange = false;
+                // The border colour is only a field, so nothing else repaints it.
+                Invalidate();
             }
         }
 
@@ -770,6 +780,8 @@ namespace System.Windows.Forms
                 {
                     ThreadPool.QueueUserWorkItem(a =>
                     {
+                        Monitor.Enter(animationlock);
+                        lockcolorchange = true;
                         for (int i = 0; i <= clickcolorcount; i++)
                         {
                             if (_bordersize > 0 && _animationregion != AnimationRgn.Background)
@@ -786,10 +798,13 @@ namespace System.Windows.Forms
                             Thread.Sleep(25);
                             Invalidate();
                         }
+                        lockcolorchange = false;
+                        Monitor.Exit(animationlock);
                     });
                 }
                 else
                 {
+                    lockcolorchange = true;
                     if (_bordersize > 0 && _animationregion != AnimationRgn.Background) _bordercolor = tempbordercolors.Last();
                     if (_animationregion != AnimationRgn.Border || _bordersize == 0 && _animationregion != AnimationRgn.Background)
                     {
@@ -797,6 +812,7 @@ namespace System.Windows.Forms
                         ForeColor = tempforecolors.Last();
                         _imagebackcolor = tempimagebackcolors.Last();
                     }
+                    lockcolorchange = false;
                     Invalidate();
                 }
             }
@@ -822,6 +838,8 @@ namespace System.Windows.Forms
                     {
                         // This counts down so the release undoes the brightening done on mouse
                         // down.
+                        Monitor.Enter(animationlock);
+                        lockcolorchange = true;
                         for (int i = clickcolorcount; i >= 0; i--)
                         {
                             if (_bordersize > 0 && _animationregion != AnimationRgn.Background)
@@ -838,10 +856,13 @@ namespace System.Windows.Forms
                             Thread.Sleep(10);
                             Invalidate();
                         }
+                        lockcolorchange = false;
+                        Monitor.Exit(animationlock);
                     });
                 }
                 else
                 {
+                    lockcolorchange = true;
                     if (_bordersize > 0 && _animationregion != AnimationRgn.Background)
                     {
                         _bordercolor = tempbordercolors[0];
@@ -854,6 +875,7 @@ namespace System.Windows.Forms
                         _imagebackcolor = tempimagebackcolors[0];
 
                     }
+                    lockcolorchange = false;
                     Invalidate();
                 }
             }
@@ -922,17 +944,20 @@ namespace System.Windows.Forms
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
+            // With AutoSizeWidth the region is measured from the text.
+            CreateRegion();
             Invalidate();
         }
 
         protected override void OnPaddingChanged(EventArgs e)
         {
             base.OnPaddingChanged(e);
-            SetImageBounds(_imagealign);
-            SetTextBounds(_imagealign);
+            // The region and border bounds are inset by Padding, and the image and text bounds
+            // follow them.
+            CreateRegion();
             // The text placement for a centred image is also recomputed here, because
             // SetTextBounds leaves it alone for that alignment.
-            SetTextBoxAlignByImageCenter(_textboxalign);
+            if (_imagealign == AnchorStyles.None) SetTextBoxAlignByImageCenter(_textboxalign);
             Invalidate();
         }
 

@@ -115,6 +115,10 @@ namespace System.Windows.Forms
         Color savedcoloractive = Color.LightGreen;
         Color savedcolorinactive = Color.LightGray;
         Color savedbackcolor = Color.White;
+        /// <summary>
+        /// Held by each slide, so a slide that starts while another runs waits for it to end.
+        /// </summary>
+        readonly object slidelock = new object();
         private IContainer components = null;
 
         bool _showborder = true;
@@ -165,7 +169,7 @@ namespace System.Windows.Forms
         CheckState _checkstate = CheckState.Checked;
         [DefaultValue(typeof(CheckState), "Checked")]
         [Description("Gibt an oder bestimmt, in welcher Auswahlstellung das Steuerelement steht")]
-        public CheckState CheckState { get => _checkstate; set { _checkstate = !_checkthreestate && value == CheckState.Indeterminate ? CheckState.Unchecked : value; _checked = ((_checkthreestate && value != CheckState.Indeterminate) || (!_checkthreestate && value != CheckState.Indeterminate)) && _checkstate == CheckState.Checked; if (!_checkthreestate && _checkstate != CheckState.Indeterminate) CheckStateChanged?.Invoke(this, new CheckStateEventArgs(_checkstate)); CalcBounds(); this.Invalidate(); } }
+        public CheckState CheckState { get => _checkstate; set { _checkstate = !_checkthreestate && value == CheckState.Indeterminate ? CheckState.Unchecked : value; _checked = ((_checkthreestate && value != CheckState.Indeterminate) || (!_checkthreestate && value != CheckState.Indeterminate)) && _checkstate == CheckState.Checked; if (_checkthreestate || _checkstate != CheckState.Indeterminate) CheckStateChanged?.Invoke(this, new CheckStateEventArgs(_checkstate)); CalcBounds(); this.Invalidate(); } }
 
         string _textchecked = "✓";
         [DefaultValue("✓")]
@@ -250,9 +254,12 @@ namespace System.Windows.Forms
                     firstbounds = false;
                 }
 
+                // The knob takes its new size at once; only its location slides.
+                buttonbounds.Size = new Size(_buttonwidth, Height - Padding.Vertical - 2);
                 // Slides the knob 3 px every 10 ms towards Next on a pool thread, then snaps it
                 // exactly onto Next to remove overshoot.
                 ThreadPool.QueueUserWorkItem((a) => {
+                    Monitor.Enter(slidelock);
                     int moves = 3;
                     bool finished = false;
                     while (!finished)
@@ -273,6 +280,7 @@ namespace System.Windows.Forms
                         Invalidate();
                     }
                     buttonbounds.Location = buttonpoints.Next;
+                    Monitor.Exit(slidelock);
                 });
             }
         }
@@ -357,9 +365,8 @@ namespace System.Windows.Forms
             base.OnPaint(e);
 
             e.Graphics.FillPath(new SolidBrush(_checkstate == CheckState.Checked ? _coloractive : _colorinactive), buttonbounds.ToRoundedRectangle(_buttonradius, _roundedbutton ? RectangleCorners.All : RectangleCorners.None));
-            // The border is drawn from the clip rectangle, so partial repaints draw it around the
-            // invalidated area only.
-            if(_showborder)e.Graphics.DrawPath(new Pen(_bordercolor) { Alignment = PenAlignment.Inset }, new Rectangle(e.ClipRectangle.Left, e.ClipRectangle.Top, e.ClipRectangle.Right - 1, e.ClipRectangle.Bottom - 1).ToRoundedRectangle(_buttonradius, RectangleCorners.All));
+            // The border runs along the control's edges, whatever part of it is repainted.
+            if(_showborder)e.Graphics.DrawPath(new Pen(_bordercolor) { Alignment = PenAlignment.Inset }, new Rectangle(ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Right - 1, ClientRectangle.Bottom - 1).ToRoundedRectangle(_buttonradius, RectangleCorners.All));
             e.Graphics.DrawString(_checkstate == CheckState.Checked ? TextChecked : _checkstate == CheckState.Unchecked ? _textunchecked : TextIndeterminate, this.Font, new SolidBrush(Color.White), buttonbounds, new StringFormat()
             {
                 Alignment = StringAlignment.Center,

@@ -41,7 +41,7 @@ namespace System.Windows.Forms {
             Rectangle bounds = GetBounds(e.Bounds);
             var graphics = e.Graphics;
             // Background is filled first so the border and text drawn after it stay visible.
-            graphics.FillRectangle(new SolidBrush(BackColor), bounds);
+            using (SolidBrush brush = new SolidBrush(BackColor)) graphics.FillRectangle(brush, bounds);
             e.DrawBorder();
             e.DrawText(_textformatflags);
         }

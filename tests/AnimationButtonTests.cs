@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -31,6 +32,47 @@ namespace ControlsEx.Tests
                 button.Click += (s, e) => clicks++;
                 button.PerformClick();
                 Assert.Equal(1, clicks);
+            }
+        }
+
+        [Fact]
+        public void ColoursSetAfterShowingAreWhereTheFadesStartAndEnd()
+        {
+            var button = new AnimationButton { Animation = false, AnimationRegion = AnimationRgn.Background, BackColor = Color.White };
+            using (Ui.Show(button))
+            {
+                button.BackColor = Color.Yellow;
+                button.Animate(true);
+                button.Animate(false);
+                Assert.Equal(Color.Yellow.ToArgb(), button.BackColor.ToArgb());
+
+                button.AnimationColorCount = 12;
+                Assert.Equal(13, Ui.Field<List<Color>>(button, "colors_background").Count);
+
+                // In Border mode only the border colour changes, and the button is painted again.
+                button.AnimationRegion = AnimationRgn.Border;
+                Ui.Pump(() => false, 100);
+                int paints = 0;
+                button.Paint += (s, e) => paints++;
+                button.Animate(true);
+                Assert.True(Ui.Pump(() => paints > 0, 1000));
+            }
+        }
+
+        [Fact]
+        public void PaddingAndTextChangesLayTheButtonOutAgain()
+        {
+            var button = new AnimationButton { Animation = false, Size = new Size(100, 40), Radius = 5 };
+            using (Ui.Show(button))
+            {
+                button.Padding = new Padding(6);
+                Assert.Equal(new Rectangle(7, 7, 86, 26), button.BorderBounds);
+                Assert.Equal(new Rectangle(13, 13, 74, 14), button.TextBounds);
+
+                button.AutoSizeWidth = true;
+                int width = button.BorderBounds.Width;
+                button.Text = "Ein viel längerer Text";
+                Assert.True(button.BorderBounds.Width > width);
             }
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -35,6 +36,28 @@ namespace ControlsEx.Tests
                 Assert.Equal(expected, raised.ToArray());
                 Ui.Call(button, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
                 Assert.Equal(expected.Length, raised.Count);
+            }
+        }
+
+        [Fact]
+        public void AStateSetInCodeIsAnnouncedAndTheBorderFollowsTheEdges()
+        {
+            var button = new SwitchButton { Animation = false, Size = new Size(100, 30), BorderColor = Color.Black };
+            using (Ui.Show(button))
+            {
+                var raised = new List<CheckState>();
+                button.CheckStateChanged += (s, e) => raised.Add(e.CheckState);
+                button.CheckState = CheckState.Indeterminate;
+                Assert.Equal(new[] { CheckState.Indeterminate }, raised.ToArray());
+
+                // A repaint of a part away from the knob draws no border inside the control.
+                using (var bitmap = new Bitmap(100, 30))
+                using (var graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(Color.White);
+                    Ui.Call(button, "OnPaint", new PaintEventArgs(graphics, new Rectangle(80, 5, 15, 10)));
+                    Assert.All(Enumerable.Range(3, 24), y => Assert.True(bitmap.GetPixel(80, y).GetBrightness() > 0.5));
+                }
             }
         }
 
