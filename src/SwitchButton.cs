@@ -169,7 +169,7 @@ namespace System.Windows.Forms
         CheckState _checkstate = CheckState.Checked;
         [DefaultValue(typeof(CheckState), "Checked")]
         [Description("Gibt an oder bestimmt, in welcher Auswahlstellung das Steuerelement steht")]
-        public CheckState CheckState { get => _checkstate; set { _checkstate = !_checkthreestate && value == CheckState.Indeterminate ? CheckState.Unchecked : value; _checked = ((_checkthreestate && value != CheckState.Indeterminate) || (!_checkthreestate && value != CheckState.Indeterminate)) && _checkstate == CheckState.Checked; if (_checkthreestate || _checkstate != CheckState.Indeterminate) CheckStateChanged?.Invoke(this, new CheckStateEventArgs(_checkstate)); CalcBounds(); this.Invalidate(); } }
+        public CheckState CheckState { get => _checkstate; set { _checkstate = !_checkthreestate && value == CheckState.Indeterminate ? CheckState.Unchecked : value; _checked = ((_checkthreestate && value != CheckState.Indeterminate) || (!_checkthreestate && value != CheckState.Indeterminate)) && _checkstate == CheckState.Checked; CheckStateChanged?.Invoke(this, new CheckStateEventArgs(_checkstate)); CalcBounds(); this.Invalidate(); } }
 
         string _textchecked = "✓";
         [DefaultValue("✓")]
