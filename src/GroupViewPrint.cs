@@ -70,8 +70,7 @@ namespace System.Windows.Forms
                     _custom_columns_width = new int[Columns.Length];
                     for (int j = 0; j < _custom_columns_width.Length; j++)
                     {
-                        int column_size = Columns[j].Width < 10 ? 35 : Columns[j].Width;
-                        _custom_columns_width[j] = column_size;
+                        _custom_columns_width[j] = Columns[j].Width < 10 ? 35 : Columns[j].Width;
                     }
                 }
                 this.GroupColumn = _group_column;
@@ -243,7 +242,7 @@ namespace System.Windows.Forms
                 Rectangle headRect;
                 // The custom header hook runs on every page, or only on the first page when
                 // RepeatHeader is false. StartPage is 0 only when the first page is printing.
-                if (this.RepeatHeader || (!this.RepeatHeader && StartPage == 0))
+                if (this.RepeatHeader || StartPage == 0)
                 {
                     headRect = new Rectangle(20, 20, (int)this.DefaultPageSettings.PrintableArea.Width, CustomHeaderHeight + 50);
                     // The hook draws into a rectangle inset by 50 on every side of the page, with
@@ -255,7 +254,6 @@ namespace System.Windows.Forms
                 {
                     headRect = new Rectangle(20, 20, (int)this.DefaultPageSettings.PrintableArea.Width, 50);
                 }
-                StringFormat sFormat = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
                 // Texts in a layout rectangle are drawn with NoClip: Mono's libgdiplus prints no
                 // text at all that is clipped to its rectangle.
                 int offSetXColumn = 50;

@@ -188,7 +188,7 @@ namespace System.Windows.Forms
                 // scrollbar 17 and margin 6 gives 227.
                 if (Columns[index].Width > 0)
                 {
-                    (Columns[index] as ColumnHeader).Width = this.Width - Columns.Cast<ColumnHeader>().Where(col => col.Index != index).Sum(col => col.Width) - SystemInformation.VerticalScrollBarWidth - Margin.Horizontal;
+                    Columns[index].Width = this.Width - Columns.Cast<ColumnHeader>().Where(col => col.Index != index).Sum(col => col.Width) - SystemInformation.VerticalScrollBarWidth - Margin.Horizontal;
                 }
                 
 

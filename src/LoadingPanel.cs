@@ -112,8 +112,7 @@ namespace System.Windows.Forms
         {
             get
             {
-                CreateParams cp = base.CreateParams;
-                return cp;
+                return base.CreateParams;
             }
         }
 

@@ -59,8 +59,6 @@ namespace System.Windows.Forms
 
         private void _num_pages_ValueChanged(object sender, EventArgs e)
         {
-            var _a = (NumericUpDown)sender;
-
             // StartPage counts from zero while the spin box counts from 1, so page 3 in the box
             // shows StartPage 2.
             _ppc_document.StartPage = (int)_num_pages.Value - 1;

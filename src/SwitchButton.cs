@@ -169,7 +169,7 @@ namespace System.Windows.Forms
         CheckState _checkstate = CheckState.Checked;
         [DefaultValue(typeof(CheckState), "Checked")]
         [Description("Gibt an oder bestimmt, in welcher Auswahlstellung das Steuerelement steht")]
-        public CheckState CheckState { get => _checkstate; set { _checkstate = !_checkthreestate && value == CheckState.Indeterminate ? CheckState.Unchecked : value; _checked = ((_checkthreestate && value != CheckState.Indeterminate) || (!_checkthreestate && value != CheckState.Indeterminate)) && _checkstate == CheckState.Checked; CheckStateChanged?.Invoke(this, new CheckStateEventArgs(_checkstate)); CalcBounds(); this.Invalidate(); } }
+        public CheckState CheckState { get => _checkstate; set { _checkstate = !_checkthreestate && value == CheckState.Indeterminate ? CheckState.Unchecked : value; _checked = _checkstate == CheckState.Checked; CheckStateChanged?.Invoke(this, new CheckStateEventArgs(_checkstate)); CalcBounds(); this.Invalidate(); } }
 
         string _textchecked = "✓";
         [DefaultValue("✓")]
@@ -217,17 +217,13 @@ namespace System.Windows.Forms
 
         private void CalcBounds()
         {
-            Point active = Point.Empty;
-            Point indeterminate = Point.Empty;
-            Point inactive = Point.Empty;
-
             // In right-to-left layout the active and inactive ends swap; the middle position is
             // the same in both.
-            active = (RightToLeft == RightToLeft.Yes) ? new Point(Width - _buttonwidth - Padding.Right - 1, Padding.Top + 1) : new Point(Padding.Left + 1, Padding.Top + 1);
+            Point active = (RightToLeft == RightToLeft.Yes) ? new Point(Width - _buttonwidth - Padding.Right - 1, Padding.Top + 1) : new Point(Padding.Left + 1, Padding.Top + 1);
             // Example: Width 100, ButtonWidth 25, no padding gives the middle knob at x = 50 - 12
             // = 38.
-            indeterminate = new Point(Width / 2 - _buttonwidth / 2 - Padding.Right, Padding.Top + 1);
-            inactive = (RightToLeft == RightToLeft.Yes) ? new Point(Padding.Left + 1, Padding.Top + 1) : new Point(Width - _buttonwidth - Padding.Right - 1, Padding.Top + 1);
+            Point indeterminate = new Point(Width / 2 - _buttonwidth / 2 - Padding.Right, Padding.Top + 1);
+            Point inactive = (RightToLeft == RightToLeft.Yes) ? new Point(Padding.Left + 1, Padding.Top + 1) : new Point(Width - _buttonwidth - Padding.Right - 1, Padding.Top + 1);
 
             buttonpoints = new ButtonLocation(RightToLeft, _checkstate, _checkthreestate, active, indeterminate, inactive);
 

@@ -45,7 +45,6 @@ namespace System.Data
                     // the next comparison is against the same value and no second heading
                     // appears.
                     this.InsertGroupAt(index, row[this.GroupColumn]);
-                    index++;
                 }
             });
             // Index values set while inserting go stale as later headings shift rows, so every
@@ -91,8 +90,7 @@ namespace System.Data
         /// <returns>SourceRow</returns>
         public SourceRow NewSourceRow()
         {
-            SourceRow _row = (SourceRow)this.NewRow();
-            return _row;
+            return (SourceRow)this.NewRow();
         }
         /// <summary>
         /// 添加源数据行
@@ -196,8 +194,6 @@ namespace System.Data
             {
                 var row = this.Rows[index] as SourceRow;
                 row.Index = index;
-                row.IsGroup = ((SourceRow)this.Rows[index]).IsGroup;
-                row.DisplayState = ((SourceRow)this.Rows[index]).DisplayState;
                 // For data rows GroupName is the group column text, e.g. a value 5 gives "5".
                 row.GroupName = row[this.GroupColumn].ToString();
             }
