@@ -435,10 +435,10 @@ namespace System.Windows.Forms
                 int borderhalf = _bordersize != 0 ? (int)Math.Floor((decimal)_bordersize / 2) : 0;
 
                 // Zusatz zur Rahmenbreite, falls dieser eine ungerade Zahl enthält, Zeichenungenauigkeiten beheben
-                int bordersize = _bordersize % 2 == 0 ? 0 : 1;
+                int oddborder = _bordersize % 2 == 0 ? 0 : 1;
 
                 // Hilfswert für die Positionierung des Bildbereichs
-                int imagehalf = borderhalf + bordersize;
+                int imagehalf = borderhalf + oddborder;
 
                 #endregion
 
@@ -511,9 +511,9 @@ namespace System.Windows.Forms
             // Rahmenbreitenhälfte für den x-Wert des oberen linken Randes des Bildbereichs
             int borderhalf = (int)Math.Floor((decimal)_bordersize / 2);
             // Zusatz zur Rahmenbreite, falls dieser eine ungerade Zahl enthält, Zeichenungenauigkeiten beheben
-            int bordersize = _bordersize % 2 == 0 ? 0 : 1;
+            int oddborder = _bordersize % 2 == 0 ? 0 : 1;
             // Hilfswert für die Positionierung des Bildbereichs
-            int imagehalf = borderhalf + bordersize;
+            int imagehalf = borderhalf + oddborder;
 
             //Lösung ist ein Bild gesetzt
             if (_image != null)
@@ -561,9 +561,9 @@ namespace System.Windows.Forms
             // Rahmenbreitenhälfte für den x-Wert des oberen linken Randes des Bildbereichs
             int borderhalf = (int)Math.Floor((decimal)_bordersize / 2);
             // Zusatz zur Rahmenbreite, falls dieser eine ungerade Zahl enthält, Zeichenungenauigkeiten beheben
-            int bordersize = _bordersize % 2 == 0 ? 0 : 1;
+            int oddborder = _bordersize % 2 == 0 ? 0 : 1;
             // Hilfswert für die Positionierung des Bildbereichs
-            int imagehalf = borderhalf + bordersize;
+            int imagehalf = borderhalf + oddborder;
 
             //Lösung ist ein Bild gesetzt
             if (_image != null)

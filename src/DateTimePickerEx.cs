@@ -391,7 +391,7 @@ namespace System.Windows.Forms
             Enabled = false,
             Interval = 8
         };
-        int i = 0;
+        int fadestep = 0;
 
         internal DateLabel(Color border_color, Color back_color)
         {
@@ -415,30 +415,30 @@ namespace System.Windows.Forms
                     // ColorList returns _linear_counts + 2 colours: the start colour twice, the
                     // steps, then the end colour. For start 255 and end 70 on one channel that
                     // gives 255, 255, 218, 181, 144, 107, 70, so a full fade takes 7 ticks.
-                    if (i < ColorList(this.BackColor, this.BorderColor, 5).Count)
+                    if (fadestep < ColorList(this.BackColor, this.BorderColor, 5).Count)
                     {
                         using (Graphics g = this.CreateGraphics())
                         {
                             // The border is drawn straight onto the screen and not in OnPaint, so
                             // any repaint of the label removes it until the next tick draws again.
-                            using (Pen pen = new Pen(ColorList(this.BackColor, this.BorderColor, 5)[i])) g.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
+                            using (Pen pen = new Pen(ColorList(this.BackColor, this.BorderColor, 5)[fadestep])) g.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
                             g.Flush();
                         }
-                        i++;
+                        fadestep++;
                     }
                 }
                 else
                 {
-                    if (i > 0)
+                    if (fadestep > 0)
                     {
                         using (Graphics g = this.CreateGraphics())
                         {
-                            // Fading out draws entry i - 1 before decrementing, so it retraces the
+                            // Fading out draws entry fadestep - 1 before decrementing, so it retraces the
                             // list back to index 0, the background colour.
-                            using (Pen pen = new Pen(ColorList(this.BackColor, this.BorderColor, 5)[i - 1])) g.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
+                            using (Pen pen = new Pen(ColorList(this.BackColor, this.BorderColor, 5)[fadestep - 1])) g.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
                             g.Flush();
                         }
-                        i--;
+                        fadestep--;
                     }
                 }
             }

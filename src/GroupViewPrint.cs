@@ -262,27 +262,27 @@ namespace System.Windows.Forms
                 // HasMorePages set, so the print system calls it again for the next one.
                 for (int k = StartPage; k < Pages.Count; k++)
                 {
-                    Rectangle rThumbs = new Rectangle(offSetXColumn, offSetYColumn, 0, ColumnHeadersHeight / 2);
-                    offSetXColumn += rThumbs.Width;
+                    Rectangle cellRect = new Rectangle(offSetXColumn, offSetYColumn, 0, ColumnHeadersHeight / 2);
+                    offSetXColumn += cellRect.Width;
                     offSetYColumn = headRect.Bottom;
                     for (int j = Pages[k].ColumnsStart; j < Pages[k].ColumnsStart + Pages[k].ColumnsCount; j++)
                     {
-                        rThumbs = new Rectangle(offSetXColumn, offSetYColumn, CustomColumnsWidth[j], ColumnHeadersHeight / 2);
-                        e.Graphics.FillRectangle(new SolidBrush(Properties.ColumnBackColor), rThumbs);
+                        cellRect = new Rectangle(offSetXColumn, offSetYColumn, CustomColumnsWidth[j], ColumnHeadersHeight / 2);
+                        e.Graphics.FillRectangle(new SolidBrush(Properties.ColumnBackColor), cellRect);
                         if (Properties.DrawColumnVerticalBorder && Properties.DrawColumnHorizontalBorder)
                         {
-                            e.Graphics.DrawRectangle(Pens.Black, rThumbs);
+                            e.Graphics.DrawRectangle(Pens.Black, cellRect);
                         }
                         else if (Properties.DrawColumnHorizontalBorder)
                         {
-                            e.Graphics.DrawLine(Pens.Black, new Point(rThumbs.Left, rThumbs.Bottom), new Point(rThumbs.Right, rThumbs.Bottom));
+                            e.Graphics.DrawLine(Pens.Black, new Point(cellRect.Left, cellRect.Bottom), new Point(cellRect.Right, cellRect.Bottom));
                         }
                         else if (Properties.DrawColumnVerticalBorder)
                         {
-                            e.Graphics.DrawLine(Pens.Black, new Point(rThumbs.Left, rThumbs.Top), new Point(rThumbs.Left, rThumbs.Bottom));
-                            e.Graphics.DrawLine(Pens.Black, new Point(rThumbs.Right, rThumbs.Top), new Point(rThumbs.Right, rThumbs.Bottom));
+                            e.Graphics.DrawLine(Pens.Black, new Point(cellRect.Left, cellRect.Top), new Point(cellRect.Left, cellRect.Bottom));
+                            e.Graphics.DrawLine(Pens.Black, new Point(cellRect.Right, cellRect.Top), new Point(cellRect.Right, cellRect.Bottom));
                         }
-                        e.Graphics.DrawString(Columns[j].HeaderText, Properties.ColumnFont, new SolidBrush(Properties.ColumnForeColor), rThumbs, new StringFormat() { Alignment = Properties.ColumnTextAlign, LineAlignment = Properties.ColumnVerticalTextAlign, FormatFlags = StringFormatFlags.NoClip });
+                        e.Graphics.DrawString(Columns[j].HeaderText, Properties.ColumnFont, new SolidBrush(Properties.ColumnForeColor), cellRect, new StringFormat() { Alignment = Properties.ColumnTextAlign, LineAlignment = Properties.ColumnVerticalTextAlign, FormatFlags = StringFormatFlags.NoClip });
                         offSetXColumn += CustomColumnsWidth[j];
                     }
                     offSetYColumn = headRect.Bottom + ColumnHeadersHeight / 2;
@@ -300,8 +300,8 @@ namespace System.Windows.Forms
                             if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => (cell.Value ?? DBNull.Value) == DBNull.Value) &
                                 !Rows[m + 1].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => (cell.Value ?? DBNull.Value) == DBNull.Value))
                             {
-                                rThumbs = new Rectangle(offSetXColumn, offSetYColumn, CustomColumnsWidth.Sum(), Rows[m].Height);
-                                e.Graphics.DrawString(Rows[m].Cells.Cast<DataGridViewCell>().First(cell => cell.OwningColumn.HeaderText == GroupColumn).Value.ToString(), Properties.GroupRowFont, new SolidBrush(Properties.GroupRowForecolor), rThumbs, new StringFormat() { Alignment = Properties.GroupRowTextAlign, LineAlignment = Properties.GroupRowVerticalTextAlign, FormatFlags = StringFormatFlags.NoClip });
+                                cellRect = new Rectangle(offSetXColumn, offSetYColumn, CustomColumnsWidth.Sum(), Rows[m].Height);
+                                e.Graphics.DrawString(Rows[m].Cells.Cast<DataGridViewCell>().First(cell => cell.OwningColumn.HeaderText == GroupColumn).Value.ToString(), Properties.GroupRowFont, new SolidBrush(Properties.GroupRowForecolor), cellRect, new StringFormat() { Alignment = Properties.GroupRowTextAlign, LineAlignment = Properties.GroupRowVerticalTextAlign, FormatFlags = StringFormatFlags.NoClip });
                             }
                             else if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => (cell.Value ?? DBNull.Value) == DBNull.Value) &
                                 Rows[m + 1].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).All(cell => (cell.Value ?? DBNull.Value) == DBNull.Value))
@@ -314,7 +314,7 @@ namespace System.Windows.Forms
                         }
                         for (int j = Pages[k].ColumnsStart; j < Pages[k].ColumnsStart + Pages[k].ColumnsCount; j++)
                         {
-                            rThumbs = new Rectangle(offSetXColumn, offSetYColumn, CustomColumnsWidth[j], Rows[m].Height);
+                            cellRect = new Rectangle(offSetXColumn, offSetYColumn, CustomColumnsWidth[j], Rows[m].Height);
                             // Cells are drawn only for rows that have data outside the group
                             // column. A heading row gets just its caption.
                             if (Rows[m].Cells.Cast<DataGridViewCell>().Where(cell => cell.OwningColumn.HeaderText != GroupColumn).Any(cell => (cell.Value ?? DBNull.Value) != DBNull.Value))
@@ -324,21 +324,21 @@ namespace System.Windows.Forms
                                 // where the break fell.
                                 if (m % 2 != 0)
                                 {
-                                    e.Graphics.FillRectangle(new SolidBrush(Properties.SecondRowBackColor), rThumbs);
+                                    e.Graphics.FillRectangle(new SolidBrush(Properties.SecondRowBackColor), cellRect);
                                 }
                                 if (Properties.DrawRowHorizontalBorder && Properties.DrawRowVerticalBorder)
                                 {
-                                    e.Graphics.DrawRectangle(Pens.Black, rThumbs);
+                                    e.Graphics.DrawRectangle(Pens.Black, cellRect);
                                 }
                                 else if (Properties.DrawRowVerticalBorder)
                                 {
-                                    e.Graphics.DrawLine(Pens.Black, new Point(rThumbs.Left, rThumbs.Top), new Point(rThumbs.Left, rThumbs.Bottom));
-                                    e.Graphics.DrawLine(Pens.Black, new Point(rThumbs.Right, rThumbs.Top), new Point(rThumbs.Right, rThumbs.Bottom));
+                                    e.Graphics.DrawLine(Pens.Black, new Point(cellRect.Left, cellRect.Top), new Point(cellRect.Left, cellRect.Bottom));
+                                    e.Graphics.DrawLine(Pens.Black, new Point(cellRect.Right, cellRect.Top), new Point(cellRect.Right, cellRect.Bottom));
                                 }
                                 else if (Properties.DrawRowHorizontalBorder)
                                 {
-                                    e.Graphics.DrawLine(Pens.Black, new Point(rThumbs.Left, rThumbs.Top), new Point(rThumbs.Right, rThumbs.Top));
-                                    e.Graphics.DrawLine(Pens.Black, new Point(rThumbs.Left, rThumbs.Bottom), new Point(rThumbs.Right, rThumbs.Bottom));
+                                    e.Graphics.DrawLine(Pens.Black, new Point(cellRect.Left, cellRect.Top), new Point(cellRect.Right, cellRect.Top));
+                                    e.Graphics.DrawLine(Pens.Black, new Point(cellRect.Left, cellRect.Bottom), new Point(cellRect.Right, cellRect.Bottom));
                                 }
                                 String value = String.Empty;
                                 // This holds the row's cells in visible columns only. The index j
@@ -363,15 +363,15 @@ namespace System.Windows.Forms
                                 }
                                 if (Properties.AlignRight.Contains(Columns[j].HeaderText))
                                 {
-                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), rThumbs, new StringFormat() { Alignment = StringAlignment.Far, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoClip });
+                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), cellRect, new StringFormat() { Alignment = StringAlignment.Far, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoClip });
                                 }
                                 else if (Properties.AlignCenter.Contains(Columns[j].HeaderText))
                                 {
-                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), rThumbs, new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoClip });
+                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), cellRect, new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoClip });
                                 }
                                 else
                                 {
-                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), rThumbs, new StringFormat() { Alignment = StringAlignment.Near, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoClip });
+                                    e.Graphics.DrawString(value, Properties.RowFont, new SolidBrush(Properties.RowForeColor), cellRect, new StringFormat() { Alignment = StringAlignment.Near, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoClip });
                                 }
                                 offSetXColumn += CustomColumnsWidth[j];
                             }
