@@ -433,8 +433,8 @@ namespace System.Windows.Forms
                     {
                         using (Graphics g = this.CreateGraphics())
                         {
-                            // Fading out draws entry fadestep - 1 before decrementing, so it retraces the
-                            // list back to index 0, the background colour.
+                            // Fading out draws entry fadestep - 1 before decrementing, so it
+                            // retraces the list back to index 0, the background colour.
                             using (Pen pen = new Pen(ColorList(this.BackColor, this.BorderColor, 5)[fadestep - 1])) g.DrawRectangle(pen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
                             g.Flush();
                         }
